@@ -1,0 +1,42 @@
+using System;
+using SAP.I18N.Rscp4n;
+
+namespace SAP.I18N.Rscp4n
+{
+    public class ConvertCToX : ConvertSimpleBase, IDisposable
+	{
+        internal ConvertCToX(int toCp, bool bIgnoreErr, bool bFailOnErr)
+            : base(ConvertSimpleBase.m_acUcCp, toCp, bIgnoreErr, bFailOnErr)
+        {
+        }
+        internal ConvertCToX(int toCp, bool bIgnoreErr)
+            : base(ConvertSimpleBase.m_acUcCp, toCp, bIgnoreErr, false)
+        {
+        }
+
+        protected ConvertCToX()
+        {
+
+        }
+        unsafe internal int GetUc2SbTab(byte* pnUc2SbTabBuf, int* pUc2SbTabUsed)
+        {
+            int ret = (int)Module1.rscpCGetUnicode2SingleByteTab(m_pConvObj, pnUc2SbTabBuf, pUc2SbTabUsed);
+            checkShortcutLoaded(ret);
+            return ret;
+        }
+        unsafe internal int GetUc2DbTab(ushort* pnUc2ValueTab, ushort* pUc2DbTabBuf, int* pnUc2DbTabUsed)
+        {
+            int nRet = (int)Module1.rscpCGetUnicode2DoubleByteTab(m_pConvObj, pnUc2ValueTab, pUc2DbTabBuf,pnUc2DbTabUsed);
+            checkShortcutLoaded(nRet);
+            return nRet;
+        }
+
+        protected virtual void Dispose(bool disposing) {
+        }
+
+        public void Dispose() {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace SAP.I18N.Rscp4n {
+public class ConvertUc2BE:ConvertCToX
+{
+	[return: MarshalAs(UnmanagedType.U1)]
+    protected override bool isShortcut() {
+        return true;
+    }
+
+   internal ConvertUc2BE([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+   : base( ( (int) Cps.UTF16BE ), bIgnoreErr )
+  {
+   }
+
+   internal override  int ConvertArr(char[] acIn, int nInBeginIndex, int nInEndIndex, byte[] abOut, int nOutBeginIndex, int nOutEndIndex) 
+    	{
+        int nCount, i, j;
+        int nSourceLength = nInEndIndex - nInBeginIndex;
+        int nTarget;
+        int nTsize = (nOutEndIndex - nOutBeginIndex) / 2;
+
+        if (nSourceLength <= nTsize) 
+            {
+            nCount = nSourceLength;
+            } else {
+            nCount=nTsize;
+            }
+        i = 0;
+        if (0 < nCount) 
+        	{
+            j = nOutBeginIndex;
+          	do 
+                {
+                 int cUnicode;
+                 cUnicode = acIn[i + nInBeginIndex];
+                 byte cH = (byte)((((int)(cUnicode&0xFF00))>>8) & 0xff);
+                 byte cL = (byte)((int)(cUnicode & 0xff) & 0xff);
+         	     abOut[j] = (byte)cH;
+         	     abOut[j + 1] = (byte)cL;
+         		 i = i + 1;
+          		j = j + 2;
+          		} while (i < nCount);
+       		}
+       if (nSourceLength > nCount)
+       	{
+	      	String sInCp = System.Convert.ToString(m_fromCp);
+	      	String sOutCp = System.Convert.ToString(m_toCp);
+	      	int nInDone = nCount;
+	      	outLength(acIn, nInBeginIndex, nInEndIndex);
+		String tag = "ConvertUc2BE";
+		int E_CHAR_NOT_FOUND = 32;
+		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, E_CHAR_NOT_FOUND, acIn, abOut, nInDone);
+		}
+       nTarget = nCount * 2;
+       return nTarget;
+    	}
+	
+	internal override int outLength(char[] acIn, int nInBeginIndex, int nInEndIndex) 
+		{
+		  return (nInEndIndex - nInBeginIndex) * 2;
+		}
+
+}
+}

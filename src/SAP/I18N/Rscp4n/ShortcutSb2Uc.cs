@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+
+
+namespace SAP.I18N.Rscp4n {
+public class ShortcutSb2Uc:ShortcutBase, IDisposable
+{
+   char[] m_acSb2UcTab;
+
+   internal ShortcutSb2Uc( int sCp ) : base ( sCp ) 
+	{
+	}
+
+	private void releaseTab() 
+		{
+        if (m_acSb2UcTab != null) 
+            {
+            m_acSb2UcTab = null;
+            }
+        }
+
+   internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+ 	{
+        ConvertSb2Uc s = null;
+        if (isTabLoaded()) 
+            {
+            s = new ConvertSb2Uc(getCodepage(), bIgnoreErr, m_acSb2UcTab);
+            }
+       return s;
+    }
+
+		
+	protected virtual  void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) 
+		{
+        if (disposing) 
+            {
+            if (m_acSb2UcTab != null) 
+                {
+                m_acSb2UcTab = null;
+                }
+            }
+        }
+
+
+
+    public void Dispose() 
+    {
+        Dispose(true);
+        System.GC.SuppressFinalize(this);
+    }
+}//class
+} //namespace
