@@ -58,6 +58,21 @@ namespace SAP.I18N.Rscp4n
             String sOutData = StrUtil.buildByteString(bOutData, 0);
             return new ConvertCCCDataException(init(sAction, sFailedAt, acInCp, acOutCp, nRet, asInData, sOutData, nInDone), nRet, nInDone);
         }
+        public static ConvertCCCDataException createErrorXToC(String sAction,
+            String acInCp, String acOutCp,
+            int nRet, byte[] abIn, char[] acOut, int nInDone)
+        {
+            String sFailedAt = "byte ";
+
+            if (nInDone >= abIn.Length)
+            {
+                nInDone = abIn.Length - 1;
+            }
+            sFailedAt += abIn[nInDone];
+            String sInData = StrUtil.buildByteString(abIn, 0);
+            String sOutData = new String(acOut);
+            return new ConvertCCCDataException(init(sAction, sFailedAt, acInCp, acOutCp, nRet, sInData, sOutData, nInDone), nRet, nInDone);
+        }
         public static String init(String sAction,
             String sFailedAtText,
             String acInCp,

@@ -31,6 +31,35 @@ namespace SAP.I18N.Rscp4n
             return nRet;
         }
 
+        // General conversion through the codepage library; the shortcut converters override both
+        unsafe internal virtual int outLength(char[] acIn, int nInBeginIndex, int nInEndIndex)
+        {
+            checkCnvObjInit();
+            fixed (char* pcIn = acIn)
+            {
+                return Module1.rscpCGetOutLength(m_pConvObj, (byte*)(pcIn + nInBeginIndex), (nInEndIndex - nInBeginIndex) * 2);
+            }
+        }
+        unsafe internal virtual int ConvertArr(char[] acIn, int nInBeginIndex, int nInEndIndex, byte[] abOut, int nOutBeginIndex, int nOutEndIndex)
+        {
+            int nRet, nInDone, nOutDone;
+            checkCnvObjInit();
+            fixed (char* pcIn = acIn)
+            fixed (byte* pbOut = abOut)
+            {
+                nRet = Module1.rscpCConvert(m_pConvObj, (byte*)(pcIn + nInBeginIndex), (nInEndIndex - nInBeginIndex) * 2,
+                    pbOut + nOutBeginIndex, nOutEndIndex - nOutBeginIndex, &nInDone, &nOutDone, m_bIgnoreErr);
+            }
+            if (nRet != 0)
+            {
+                throw ConvertCCCDataException.createErrorCToX("ConvertCToX",
+                    Convert.ToString(m_fromCp),
+                    Convert.ToString(m_toCp),
+                    nRet, acIn, abOut, nInBeginIndex + nInDone / 2);
+            }
+            return nOutDone;
+        }
+
         protected virtual void Dispose(bool disposing) {
         }
 

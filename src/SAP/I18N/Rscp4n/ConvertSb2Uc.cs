@@ -49,7 +49,7 @@ namespace SAP.I18N.Rscp4n
                     if (acOutCh == '#' && nabInPos != '#'
                         && !m_bIgnoreErr)
                     {
-                        throw ConvertCCCDataException.createErrorXToC("ConvertUc2Sb",
+                        throw ConvertCCCDataException.createErrorXToC("ConvertSb2Uc",
                             Convert.ToString(m_fromCp),
                             Convert.ToString(m_toCp),                     
                             2048, 
@@ -63,7 +63,7 @@ namespace SAP.I18N.Rscp4n
             } // end if
             if (nInLen > nOutLen)
             {
-                throw ConvertCCCDataException.createErrorXToC("ConvertUc2Sb",
+                throw ConvertCCCDataException.createErrorXToC("ConvertSb2Uc",
                     Convert.ToString(m_fromCp),
                     Convert.ToString(m_toCp),                                               
                     32, abIn, acOut, nOutLen);

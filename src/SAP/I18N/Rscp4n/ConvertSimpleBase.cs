@@ -41,13 +41,42 @@ namespace SAP.I18N.Rscp4n
         internal ConvertSimpleBase() {
         }
 
+        internal unsafe ConvertSimpleBase(int fromCp, int toCp, bool bIgnoreErr, bool bFailOnErr)
+        {
+            int nRet = 0;
+            m_fromCp = fromCp;
+            m_toCp = toCp;
+            m_bIgnoreErr = bIgnoreErr;
+            m_pConvObj = Module1.rscpCNew(fromCp, toCp, &nRet);
+            m_bCnvObjInit = (m_pConvObj != null);
+            if (!m_bCnvObjInit && bFailOnErr)
+            {
+                throw new ConvertCCCException("ConvertSimpleBase::ConvertSimpleBase",
+                    Convert.ToString(m_fromCp),
+                    Convert.ToString(m_toCp),
+                    nRet, " Failed to create conversion object. Error code: " + nRet);
+            }
+        }
+
+        // A converter whose conversion object could not be created can't convert
+        protected void checkCnvObjInit()
+        {
+            if (!m_bCnvObjInit)
+            {
+                throw new ConvertCCCException("ConvertSimpleBase::checkCnvObjInit",
+                    Convert.ToString(m_fromCp),
+                    Convert.ToString(m_toCp),
+                    SAPEncoding.RSCP4N_NOOBJ, " No conversion object.");
+            }
+        }
+
         internal unsafe rscpShortCutType_t GetShortcutType() {
             return Module1.rscpCGetShortCutType(m_pConvObj);
         }
 
         internal static String getCpDisplayText(String sInCp)
         {
-            String uc = "0000";
+            String uc = Convert.ToString(m_acUcCp);
             if (sInCp.Equals(uc))
             {
                 return "Unicode";

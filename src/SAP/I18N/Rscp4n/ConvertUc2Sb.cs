@@ -55,7 +55,7 @@ namespace SAP.I18N.Rscp4n
                     }
                     if (bOut == (byte)'#' && acInCh != '#' && !m_bIgnoreErr)
                     {
-                        throw ConvertCCCDataException.createErrorCToX("ConvertSb2U",
+                        throw ConvertCCCDataException.createErrorCToX("ConvertUc2Sb",
                             Convert.ToString(m_fromCp),
                             Convert.ToString(m_toCp),                                               
                             2048, acIn, abOut, nOut);
@@ -69,7 +69,7 @@ namespace SAP.I18N.Rscp4n
             } // end if
             if (nInLen > nOutLen)
             {
-                throw ConvertCCCDataException.createErrorCToX("ConvertSb2U",
+                throw ConvertCCCDataException.createErrorCToX("ConvertUc2Sb",
                     Convert.ToString(m_fromCp),
                     Convert.ToString(m_toCp),                                               
                     32, acIn, abOut, nOutLen);

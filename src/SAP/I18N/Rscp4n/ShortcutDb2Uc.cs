@@ -25,6 +25,32 @@ public class ShortcutDb2Uc:ShortcutBase, IDisposable
             }
    }
 
+   internal override unsafe bool loadTab()
+   {
+        setTabLoadTried(true);
+        byte[] abLeadByte2LengthTab = new byte[256];
+        char[] acLeadByte2ValueTab = new char[256];
+        char[] acBrokenDb2UcTab = new char[256];
+        try
+            {
+            ConvertXToC aConv = new ConvertXToC(getCodepage(), true);
+            fixed (byte* pbLength = abLeadByte2LengthTab)
+            fixed (char* pcValue = acLeadByte2ValueTab, pcBroken = acBrokenDb2UcTab)
+                {
+                aConv.GetDb2UcTab(pbLength, pcValue, m_pnDb2UcTab, pcBroken);
+                }
+            m_abLeadByte2LengthTab = abLeadByte2LengthTab;
+            m_acLeadByte2ValueTab = acLeadByte2ValueTab;
+            m_acBrokenDb2UcTab = acBrokenDb2UcTab;
+            setTabLoaded(true);
+            }
+        catch (ConvertCCCException)
+            {
+            setTabLoaded(false);
+            }
+        return isTabLoaded();
+   }
+
    internal override  unsafe ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
  	{
         ConvertDb2Uc s = null;

@@ -21,6 +21,27 @@ public class ShortcutSb2Uc:ShortcutBase, IDisposable
             }
         }
 
+   internal override unsafe bool loadTab()
+	{
+        setTabLoadTried(true);
+        char[] acTab = new char[256];
+        try
+            {
+            ConvertXToC aConv = new ConvertXToC(getCodepage(), true);
+            fixed (char* pcTab = acTab)
+                {
+                aConv.GetSb2UcTab(pcTab);
+                }
+            m_acSb2UcTab = acTab;
+            setTabLoaded(true);
+            }
+        catch (ConvertCCCException)
+            {
+            setTabLoaded(false);
+            }
+        return isTabLoaded();
+    }
+
    internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
  	{
         ConvertSb2Uc s = null;

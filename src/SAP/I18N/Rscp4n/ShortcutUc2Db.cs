@@ -19,6 +19,32 @@ public class ShortcutUc2Db:ShortcutBase, IDisposable
 	{
 	 m_anUc2DbTab = null;
 	}
+
+   internal override unsafe bool loadTab()
+	{
+        setTabLoadTried(true);
+        char[] anUc2ValueTab = new char[65536];
+        // room for a block of 1024 per high surrogate and one shared by those without chars
+        char[] anUc2DbTab = new char[1025 * 1024];
+        int nUc2DbTabUsed = 0;
+        try
+            {
+            ConvertCToX aConv = new ConvertCToX(getCodepage(), true);
+            fixed (char* pnUc2ValueTab = anUc2ValueTab, pnUc2DbTab = anUc2DbTab)
+                {
+                aConv.GetUc2DbTab((ushort*)pnUc2ValueTab, (ushort*)pnUc2DbTab, &nUc2DbTabUsed);
+                }
+            m_anUc2ValueTab = anUc2ValueTab;
+            m_anUc2DbTab = new char[nUc2DbTabUsed];
+            Array.Copy(anUc2DbTab, m_anUc2DbTab, nUc2DbTabUsed);
+            setTabLoaded(true);
+            }
+        catch (ConvertCCCException)
+            {
+            setTabLoaded(false);
+            }
+        return isTabLoaded();
+    }
    internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
  	{
         ConvertUc2Db s = null;

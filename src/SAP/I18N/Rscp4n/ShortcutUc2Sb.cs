@@ -14,6 +14,30 @@ public class ShortcutUc2Sb:ShortcutBase, IDisposable
 	 private void releaseTab() 
 	{
 	}
+
+   internal override unsafe bool loadTab()
+	{
+        setTabLoadTried(true);
+        byte[] abTab = new byte[65536];
+        int nTabUsed = 0;
+        try
+            {
+            ConvertCToX aConv = new ConvertCToX(getCodepage(), true);
+            fixed (byte* pbTab = abTab)
+                {
+                aConv.GetUc2SbTab(pbTab, &nTabUsed);
+                }
+            // chars past the used part have no byte
+            m_abUc2SbTab = new byte[nTabUsed];
+            Array.Copy(abTab, m_abUc2SbTab, nTabUsed);
+            setTabLoaded(true);
+            }
+        catch (ConvertCCCException)
+            {
+            setTabLoaded(false);
+            }
+        return isTabLoaded();
+    }
    internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
  	{
         ConvertUc2Sb s = null;
