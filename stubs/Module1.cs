@@ -257,26 +257,30 @@ internal static unsafe class Module1
         {
             return 0;
         }
-        try
+        // without replacement, a first pass finds where the input stops converting
+        if (!bReplace)
         {
-            if (bToUc)
+            try
             {
-                oEnc.GetCharCount(pbIn, nInLen);
+                if (bToUc)
+                {
+                    oEnc.GetCharCount(pbIn, nInLen);
+                }
+                else
+                {
+                    oEnc.GetByteCount((char*)pbIn, nInLen / 2);
+                }
             }
-            else
+            catch (DecoderFallbackException e)
             {
-                oEnc.GetByteCount((char*)pbIn, nInLen / 2);
+                nInLen = e.Index;
+                nRet = SAPEncoding.RSCP4N_NOCONV;
             }
-        }
-        catch (DecoderFallbackException e)
-        {
-            nInLen = e.Index;
-            nRet = SAPEncoding.RSCP4N_NOCONV;
-        }
-        catch (EncoderFallbackException e)
-        {
-            nInLen = e.Index * 2;
-            nRet = SAPEncoding.RSCP4N_NOCONV;
+            catch (EncoderFallbackException e)
+            {
+                nInLen = e.Index * 2;
+                nRet = SAPEncoding.RSCP4N_NOCONV;
+            }
         }
         if (nInLen > 0 && nOutLen > 0)
         {
