@@ -31,6 +31,7 @@ public class DedicatedConverterTests
         Assert.Equal(abUtf8, oEnc.GetBytes("aé€😀"));
         Assert.Equal("aé€😀", oEnc.GetString(abUtf8));
         Assert.Equal("#A", SAPEncoding.GetEncoding(4110, true).GetString(new byte[] { 0xC3, 0x41 }));
+        Assert.Equal("A#BC", SAPEncoding.GetEncoding(4110, true).GetString(new byte[] { 0x41, 0xF7, 0xBF, 0xBF, 0xBF, 0x42, 0x43 }));
         var e = Assert.Throws<ConvertCCCDataException>(() => oEnc.GetString(new byte[] { 0xC3, 0x41 }));
         Assert.Equal(2048, e.GetError());
     }

@@ -15,7 +15,7 @@ public class CheckCharsetOfString
 	static LangFilter[] m_langFilters = null;
 
 
-	internal CheckCharsetOfString( String lang )
+	internal CheckCharsetOfString( String lang ) : this()
 	{
 		m_lang = lang ;
 

@@ -16,7 +16,7 @@ internal CheckInfo([MarshalAs(UnmanagedType.U1)] bool success, ConvertCCCExcepti
 	{
 	m_success = success;
 	m_wrongPos = 0;
-	ConvertCCCDataException exo = (ConvertCCCDataException) oException;
+	ConvertCCCDataException exo = oException as ConvertCCCDataException;
 	if (exo != null) 
 		{
 		m_wrongPos = exo.m_nInDone;

@@ -433,6 +433,9 @@ namespace SAP.I18N.Rscp4n
                                                             outCount += 2;
                                                             continue;
                                                         }
+                                                        // not a Unicode char: one '#' for the four bytes, as in ConvertArr
+                                                        outCount++;
+                                                        continue;
                                                     }
                                                 }
                                             }
