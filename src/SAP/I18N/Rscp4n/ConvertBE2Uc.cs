@@ -68,8 +68,7 @@ public class ConvertBE2Uc:ConvertXToC
 	      	String sOutCp = System.Convert.ToString(m_toCp);
 	      	int nInDone = nTarget;
 		String tag = "ConvertBE2Uc";
-		int E_CHAR_NOT_FOUND = 32;
-		throw ConvertCCCDataException.createErrorXToC(tag, sInCp, sOutCp, E_CHAR_NOT_FOUND, abIn, acOut, nInDone);
+		throw ConvertCCCDataException.createErrorXToC(tag, sInCp, sOutCp, SAPEncoding.RSCP4N_TOOLONG, abIn, acOut, nInDone);
 		}
     return (nTarget/2);
 }

@@ -164,7 +164,7 @@ namespace SAP.I18N.Rscp4n
                 throw ConvertCCCDataException.createErrorXToC("ConvertDb2Uc",
                     Convert.ToString(m_fromCp),
                     Convert.ToString(m_toCp),                                               
-                    32, abIn, acOut, anIn);
+                    SAPEncoding.RSCP4N_TOOLONG, abIn, acOut, anIn);
             } // end if
             return (nOutPos - nOutBeginIndex);
         }

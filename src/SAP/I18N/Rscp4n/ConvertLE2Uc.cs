@@ -64,8 +64,7 @@ public class ConvertLE2Uc:ConvertXToC
 	      	String sOutCp = Convert.ToString(m_toCp);
 	      	int nInDone = nTarget;
 			String tag = "ConvertLE2Uc";
-			int E_CHAR_NOT_FOUND = 32;
-			throw ConvertCCCDataException.createErrorXToC(tag, sInCp, sOutCp, E_CHAR_NOT_FOUND, abIn, acOut, nInDone);
+			throw ConvertCCCDataException.createErrorXToC(tag, sInCp, sOutCp, SAPEncoding.RSCP4N_TOOLONG, abIn, acOut, nInDone);
 			}
     return (nTarget/2);
     	}

@@ -52,7 +52,7 @@ namespace SAP.I18N.Rscp4n
                         throw ConvertCCCDataException.createErrorXToC("ConvertSb2Uc",
                             Convert.ToString(m_fromCp),
                             Convert.ToString(m_toCp),                     
-                            2048, 
+                            SAPEncoding.RSCP4N_NOCONV, 
                             abIn, acOut, nOut);
                     } // end if
                     acOut[nOutPos] = acOutCh;
@@ -66,7 +66,7 @@ namespace SAP.I18N.Rscp4n
                 throw ConvertCCCDataException.createErrorXToC("ConvertSb2Uc",
                     Convert.ToString(m_fromCp),
                     Convert.ToString(m_toCp),                                               
-                    32, abIn, acOut, nOutLen);
+                    SAPEncoding.RSCP4N_TOOLONG, abIn, acOut, nOutLen);
             } // end if
             return nLen;
         }

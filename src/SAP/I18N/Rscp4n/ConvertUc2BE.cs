@@ -51,8 +51,7 @@ public class ConvertUc2BE:ConvertCToX
 	      	int nInDone = nCount;
 	      	outLength(acIn, nInBeginIndex, nInEndIndex);
 		String tag = "ConvertUc2BE";
-		int E_CHAR_NOT_FOUND = 32;
-		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, E_CHAR_NOT_FOUND, acIn, abOut, nInDone);
+		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, SAPEncoding.RSCP4N_TOOLONG, acIn, abOut, nInDone);
 		}
        nTarget = nCount * 2;
        return nTarget;

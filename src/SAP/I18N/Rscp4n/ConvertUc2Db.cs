@@ -174,7 +174,7 @@ namespace SAP.I18N.Rscp4n
                     throw ConvertCCCDataException.createErrorCToX("ConvertUc2Db",
                         Convert.ToString(m_fromCp),
                         Convert.ToString(m_toCp),                                               
-                        2048, acIn, abOut, anIn - 1);
+                        SAPEncoding.RSCP4N_NOCONV, acIn, abOut, anIn - 1);
                 } // end if
             }
             while (anIn < nInEndIndex); // end do
@@ -183,7 +183,7 @@ namespace SAP.I18N.Rscp4n
                 throw ConvertCCCDataException.createErrorCToX("ConvertUc2Db",
                     Convert.ToString(m_fromCp),
                     Convert.ToString(m_toCp),                                               
-                    32, acIn, abOut, anIn);
+                    SAPEncoding.RSCP4N_TOOLONG, acIn, abOut, anIn);
             } // end if
             return (nOutPos - nOutBeginIndex);
         }

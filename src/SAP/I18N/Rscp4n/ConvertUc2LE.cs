@@ -52,8 +52,7 @@ public class ConvertUc2LE:ConvertCToX
 		String sOutCp = System.Convert.ToString(m_toCp);
 		int nInDone = nCount;
 		String tag = "ConvertUc2LE";
-		int E_CHAR_NOT_FOUND = 32;
-		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, E_CHAR_NOT_FOUND, acIn, abOut, nInDone);
+		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, SAPEncoding.RSCP4N_TOOLONG, acIn, abOut, nInDone);
 	}
 	nTarget = nCount * 2;
 	return nTarget;

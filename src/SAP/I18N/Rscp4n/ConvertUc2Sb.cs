@@ -58,7 +58,7 @@ namespace SAP.I18N.Rscp4n
                         throw ConvertCCCDataException.createErrorCToX("ConvertUc2Sb",
                             Convert.ToString(m_fromCp),
                             Convert.ToString(m_toCp),                                               
-                            2048, acIn, abOut, nOut);
+                            SAPEncoding.RSCP4N_NOCONV, acIn, abOut, nOut);
                     } // end if
 
                     abOut[nOutPos] = bOut;
@@ -72,7 +72,7 @@ namespace SAP.I18N.Rscp4n
                 throw ConvertCCCDataException.createErrorCToX("ConvertUc2Sb",
                     Convert.ToString(m_fromCp),
                     Convert.ToString(m_toCp),                                               
-                    32, acIn, abOut, nOutLen);
+                    SAPEncoding.RSCP4N_TOOLONG, acIn, abOut, nOutLen);
             } // end if
             return nLen;
         }

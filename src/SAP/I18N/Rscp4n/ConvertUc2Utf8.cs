@@ -183,16 +183,14 @@ public class ConvertUc2Utf8:ConvertCToX
             	String sOutCp = System.Convert.ToString(m_toCp);
             	int nInDone = j;
 			String tag = "ConvertUc2Utf8";
-			int E_UNICODE_CANNOT_CONVERT = 2048;
-			throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, E_UNICODE_CANNOT_CONVERT, acIn, abOut, nInDone);
+			throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, SAPEncoding.RSCP4N_NOCONV, acIn, abOut, nInDone);
                 }
             if (j < nInEndIndex) {
 		String sInCp = System.Convert.ToString(m_fromCp);
 		String sOutCp = System.Convert.ToString(m_toCp);
 		int nInDone = j;
 		String tag = "ConvertUc2Utf8";
-		int E_CHAR_NOT_FOUND = 32;
-		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, E_CHAR_NOT_FOUND, acIn, abOut, nInDone);
+		throw ConvertCCCDataException.createErrorCToX(tag, sInCp, sOutCp, SAPEncoding.RSCP4N_TOOLONG, acIn, abOut, nInDone);
             	}
         	}
         int cbTarget = iOut-nOutBeginIndex;

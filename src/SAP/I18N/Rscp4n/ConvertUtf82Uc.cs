@@ -23,7 +23,7 @@ namespace SAP.I18N.Rscp4n
         /// output buffer throws either way.
         /// </summary>
         internal ConvertUtf82Uc(bool bIgnoreErr)
-            : base(4110, bIgnoreErr)
+            : base((int) Cps.UTF8, bIgnoreErr)
         {
 
         }
@@ -46,7 +46,7 @@ namespace SAP.I18N.Rscp4n
                 int nCourierChars = nOutBeginIndex + 2;
                 // nCourierChars, set just above, rises with every char written, so it always
                 // equals outCount + 2; bBufferFull records that output ran out, which ends the
-                // loop and, while input remains, raises the error coded 32.
+                // loop and, while input remains, raises RSCP4N_TOOLONG.
                 bool bBufferFull = false;
                 do
                 {
@@ -248,12 +248,11 @@ namespace SAP.I18N.Rscp4n
 
                                                         if (!m_bIgnoreErr)
                                                         {
-                                                            // 2048 is the value SAPEncoding names RSCP4N_NOCONV.
                                                             string sC = "ConvertUtf82Uc";
                                                             string sTCP = Convert.ToString(m_fromCp);
                                                             string sUCP = Convert.ToString(m_toCp);
                                                             throw ConvertCCCDataException.createErrorXToC(sC, sTCP, sUCP,
-                                                                2048, abIn, acOut, inIdx);
+                                                                SAPEncoding.RSCP4N_NOCONV, abIn, acOut, inIdx);
                                                         }
                                                         // With m_bIgnoreErr set, the '#' stands in and
                                                         // decoding continues after the four bytes.
@@ -288,21 +287,20 @@ namespace SAP.I18N.Rscp4n
                                 string sTCP1 = Convert.ToString(m_fromCp);
                                 string sUCP1 = Convert.ToString(m_toCp);
                                 throw ConvertCCCDataException.createErrorXToC(sC1, sTCP1, sUCP1,
-                                    2048, abIn, acOut, inIdx);
+                                    SAPEncoding.RSCP4N_NOCONV, abIn, acOut, inIdx);
                             }
                         }
                     }
                 } while (inIdx < nInEndIndex);
 
-                // 32 is the value SAPEncoding names RSCP4N_TOOLONG; the caller gets no count,
-                // although the chars already written stay in acOut.
+                // The caller gets no count, although the chars already written stay in acOut.
                 if (bBufferFull && inIdx < nInEndIndex)
                 {
                     string sC2 = "ConvertUtf82Uc";
                     string sTCP2 = Convert.ToString(m_fromCp);
                     string sUCP2 = Convert.ToString(m_toCp);
                     throw ConvertCCCDataException.createErrorXToC(sC2, sTCP2, sUCP2,
-                        32, abIn, acOut, inIdx);
+                        SAPEncoding.RSCP4N_TOOLONG, abIn, acOut, inIdx);
                 }
             } // if
             // Counts only the chars written in this call, excluding the offset nOutBeginIndex.
