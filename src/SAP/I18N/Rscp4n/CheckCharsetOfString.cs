@@ -87,7 +87,7 @@ public class CheckCharsetOfString
 			// convert the transliterated string from upper case unicode to transliteration codepage
 			// if this conversion fails - the string cannot be transliterated - we switch off transliteration
 			// by setting the ignoreErrors - flag
-       	m_translitCnv = new ConvertCToX( translitCp , (true) );
+       	m_translitCnv = new ConvertCToX( translitCp , true );
 			// convert the transliterated string from transliteration codepage to filter codepage
 			// we know this is possible due to the combinations defined in the m_langFilters table
 			m_translitbackCnv = new ConvertXToC( filter.m_filterCp , true );

@@ -40,9 +40,9 @@ public class ConvertBE2Uc:ConvertXToC
 		 	uint loopCounter = (uint)( ((nTarget-1)>>1) + 1 ) ;
 		 	do 
 		 		{
-   		    	int cH = (byte)abIn[i-1];
+   		    	int cH = abIn[i-1];
 			    char cUnicode;
-			    int cL = (byte)abIn[i];
+			    int cL = abIn[i];
 			    cUnicode = (char) ( cH << 8 | cL );
 		   	 	acOut[j] = cUnicode;
 		 	 	i = i + 2;

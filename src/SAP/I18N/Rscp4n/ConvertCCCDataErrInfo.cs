@@ -28,7 +28,7 @@ public class ConvertCCCDataErrInfo:ConvertCCCErrInfo
                         	nInDone = nInDone - 1;
                         } while (nInDone >= sInData.Length);
                       }
-            	sFailedAtText = sFailedAtText +sInData[(                int ) (nInDone)];
+            	sFailedAtText = sFailedAtText +sInData[nInDone];
             	String sOutData = StrUtil.buildByteString(bOutData, 0);
             	return new ConvertCCCDataErrInfo( init(sAction  , sFailedAtText , acInCp , acOutCp , nRet , sInData  , sOutData , (nInDone)) , nRet , (nInDone));
         	}

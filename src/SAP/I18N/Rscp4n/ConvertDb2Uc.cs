@@ -77,7 +77,7 @@ namespace SAP.I18N.Rscp4n
                     anIn++;
                     nInPos++;
                     anCurrCh = anNextCh;
-                    anNextCh = (nInPos < nInEndIndex) ? (int) abIn[nInPos] : 0;
+                    anNextCh = (nInPos < nInEndIndex) ? abIn[nInPos] : 0;
                 } // end if
                 else
                 {
@@ -96,7 +96,7 @@ namespace SAP.I18N.Rscp4n
                         anIn++;
                         nInPos++;
                         anCurrCh = anNextCh;
-                        anNextCh = (nInPos < nInEndIndex) ? (int) abIn[nInPos] : 0;
+                        anNextCh = (nInPos < nInEndIndex) ? abIn[nInPos] : 0;
                     }
                     else if ((anTabVal & ~0xFFFF) == 0)
                     {
@@ -113,8 +113,8 @@ namespace SAP.I18N.Rscp4n
                         nInPos += 2;
                         if (nInPos < nInEndIndex)
                         {
-                            anCurrCh = (int) abIn[anIn];
-                            anNextCh = (int) abIn[nInPos];
+                            anCurrCh = abIn[anIn];
+                            anNextCh = abIn[nInPos];
                         } // end if
                         else
                         {
@@ -122,7 +122,7 @@ namespace SAP.I18N.Rscp4n
                             {
                                 break;
                             } // end if
-                            anCurrCh = (int) abIn[anIn];
+                            anCurrCh = abIn[anIn];
                             anNextCh = 0;
                         } // end if
                     }
@@ -143,8 +143,8 @@ namespace SAP.I18N.Rscp4n
                         nInPos += 2;
                         if (nInPos < nInEndIndex)
                         {
-                            anCurrCh = (int) abIn[anIn];
-                            anNextCh = (int) abIn[nInPos];
+                            anCurrCh = abIn[anIn];
+                            anNextCh = abIn[nInPos];
                         } // end if
                         else
                         {
@@ -152,7 +152,7 @@ namespace SAP.I18N.Rscp4n
                             {
                                 break;
                             } // end if
-                            anCurrCh = (int) abIn[anIn];
+                            anCurrCh = abIn[anIn];
                             anNextCh = 0;
                         } // end if
                     }
@@ -197,7 +197,7 @@ namespace SAP.I18N.Rscp4n
                     anIn++;
                     n++;
                     anCurrCh = anNextCh;
-                    anNextCh = (n < nInEndIndex) ? (int) abIn[n] : 0;
+                    anNextCh = (n < nInEndIndex) ? abIn[n] : 0;
                 } // end if
                 else
                 {
@@ -208,7 +208,7 @@ namespace SAP.I18N.Rscp4n
                         anIn++;
                         n++;
                         anCurrCh = anNextCh;
-                        anNextCh = (n < nInEndIndex) ? (int) abIn[n] : 0;
+                        anNextCh = (n < nInEndIndex) ? abIn[n] : 0;
                     } // end if
                     else
                     {
@@ -224,8 +224,8 @@ namespace SAP.I18N.Rscp4n
                         n += 2;
                         if (n < nInEndIndex)
                         {
-                            anCurrCh = (int) abIn[anIn];
-                            anNextCh = (int) abIn[n];
+                            anCurrCh = abIn[anIn];
+                            anNextCh = abIn[n];
                         } // end if
                         else
                         {
@@ -233,7 +233,7 @@ namespace SAP.I18N.Rscp4n
                             {
                                 break;
                             } // end if
-                            anCurrCh = (int) abIn[anIn];
+                            anCurrCh = abIn[anIn];
                             anNextCh = 0;
                         } // end if
                     } // end if

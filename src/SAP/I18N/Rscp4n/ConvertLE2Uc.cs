@@ -41,8 +41,8 @@ public class ConvertLE2Uc:ConvertXToC
            	j = nOutBeginIndex;
 		 	do 
 		 		{
-  		    		int cL = (byte)abIn[nInBeginIndex+i+1];
-			    	int cH =(byte)abIn[i + nInBeginIndex];
+  		    		int cL = abIn[nInBeginIndex+i+1];
+			    	int cH = abIn[i + nInBeginIndex];
 			    	char cUnicode1 = (char) (cL << 8 | cH);
 					acOut[j]= cUnicode1 ;
 		 	 		i = i + 2;

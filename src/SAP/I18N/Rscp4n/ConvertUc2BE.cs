@@ -36,10 +36,10 @@ public class ConvertUc2BE:ConvertCToX
                 {
                  int cUnicode;
                  cUnicode = acIn[i + nInBeginIndex];
-                 byte cH = (byte)((((int)(cUnicode&0xFF00))>>8) & 0xff);
-                 byte cL = (byte)((int)(cUnicode & 0xff) & 0xff);
-         	     abOut[j] = (byte)cH;
-         	     abOut[j + 1] = (byte)cL;
+                 byte cH = (byte)((cUnicode&0xFF00)>>8);
+                 byte cL = (byte)(cUnicode & 0xff);
+         	     abOut[j] = cH;
+         	     abOut[j + 1] = cL;
          		 i = i + 1;
           		j = j + 2;
           		} while (i < nCount);

@@ -39,10 +39,10 @@ public class ConvertUc2LE:ConvertCToX
                 {
                  	int cUnicode;
                  	cUnicode = acIn[i + nInBeginIndex];
-                 	byte cL = (byte)((int)(cUnicode & 0xff)& 0xff );
-                 	byte cH = (byte)((((int)(cUnicode & 0xFF00)) >> 8)& 0xff);
-         	 		abOut[j] = (byte)cL;
-         	 		abOut[j + 1] =(byte)cH;
+                 	byte cL = (byte)(cUnicode & 0xff);
+                 	byte cH = (byte)((cUnicode & 0xFF00) >> 8);
+         	 		abOut[j] = cL;
+         	 		abOut[j + 1] = cH;
          	 		i = i + 1;
           	 		j = j + 2;
           	 		} while (i < nCount);

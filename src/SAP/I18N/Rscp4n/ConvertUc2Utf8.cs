@@ -80,7 +80,7 @@ public class ConvertUc2Utf8:ConvertCToX
                     bConvErr = false;
                     iChar = acIn[j];
                     if (iChar < 0x80) {
-                        abOut[iOut] = (byte) (char) iChar;
+                        abOut[iOut] = (byte) iChar;
                         iOut++;
                         nInBeginIndex++;
                         iOutMax++;
@@ -90,11 +90,11 @@ public class ConvertUc2Utf8:ConvertCToX
                         if (nInBeginIndex > nOutEndIndex) {
                             break;
                         }
-                        abOut[iOut] = (byte) (byte) ((0xc0 | (iChar >> 6)));
+                        abOut[iOut] = (byte) (0xc0 | (iChar >> 6));
                         iOut++;
                         nInBeginIndex++;
                         iOutMax++;
-                        abOut[iOut] = (byte) (byte) ((0x80 | (acIn[j] & 0x3f)));
+                        abOut[iOut] = (byte) (0x80 | (acIn[j] & 0x3f));
                         iOut++;
                         nInBeginIndex++;
                         iOutMax++;
@@ -124,19 +124,19 @@ public class ConvertUc2Utf8:ConvertCToX
                                     break;
                                 }
                                 iChar = ((iChar & 0x3ff) << 10 | (iChar2 & 0x3ff) & 0xffff) + 0x10000;
-                                abOut[iOut] = (byte) (byte) ((iChar >> 18 | 0xf0));
+                                abOut[iOut] = (byte) (iChar >> 18 | 0xf0);
                                 iOut++;
                                 nInBeginIndex++;
                                 iOutMax++;
-                                abOut[iOut] = (byte) (byte) ((iChar >> 12 & 0x3f | 0x80));
+                                abOut[iOut] = (byte) (iChar >> 12 & 0x3f | 0x80);
                                 iOut++;
                                 nInBeginIndex++;
                                 iOutMax++;
-                                abOut[iOut] = (byte) (byte) ((iChar >> 6 & 0x3f | 0x80));
+                                abOut[iOut] = (byte) (iChar >> 6 & 0x3f | 0x80);
                                 iOut++;
                                 nInBeginIndex++;
                                 iOutMax++;
-                                abOut[iOut] = (byte) (byte) ((iChar & 0x3f | 0x80));
+                                abOut[iOut] = (byte) (iChar & 0x3f | 0x80);
                                 iOut++;
                                 nInBeginIndex++;
                                 iOutMax++;
@@ -156,15 +156,15 @@ public class ConvertUc2Utf8:ConvertCToX
                         if (iOutMax > nOutEndIndex) {
                             break;
                         }
-                        abOut[iOut] = (byte) (byte) ((iChar >> 12 | 0xe0));
+                        abOut[iOut] = (byte) (iChar >> 12 | 0xe0);
                         iOut++;
                         nInBeginIndex++;
                         iOutMax++;
-                        abOut[iOut] = (byte) ((((byte) (acIn[j] >> 6)) & 0x3f | 0x80));
+                        abOut[iOut] = (byte) ((acIn[j] >> 6) & 0x3f | 0x80);
                         iOut++;
                         nInBeginIndex++;
                         iOutMax++;
-                        abOut[iOut] = (byte) (byte) ((acIn[j] & 0x3f | 0x80));
+                        abOut[iOut] = (byte) (acIn[j] & 0x3f | 0x80);
                         iOut++;
                         nInBeginIndex++;
                         iOutMax++;
