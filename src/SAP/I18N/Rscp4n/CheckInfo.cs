@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 namespace SAP.I18N.Rscp4n {
@@ -12,7 +11,7 @@ protected string m_proposal;
 protected string m_errText;
 internal  static CheckInfo SUCCESS = new CheckInfo();
 
-internal CheckInfo([MarshalAs(UnmanagedType.U1)] bool success, ConvertCCCException oException , string proposal) 
+internal CheckInfo(bool success, ConvertCCCException oException , string proposal) 
 	{
 	m_success = success;
 	m_wrongPos = 0;
@@ -40,7 +39,6 @@ internal CheckInfo([MarshalAs(UnmanagedType.U1)] bool success, ConvertCCCExcepti
 	                 m_errText = empty ;
 	}
 
-[return: MarshalAs(UnmanagedType.U1)]
 	internal bool getSuccess() 
 		{
 		return m_success;

@@ -1,16 +1,14 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 namespace SAP.I18N.Rscp4n {
 public class ConvertBE2Uc:ConvertXToC
 {
-	[return: MarshalAs(UnmanagedType.U1)]
     protected override bool isShortcut() {
         return true;
     }
 
-	internal ConvertBE2Uc([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+	internal ConvertBE2Uc(bool bIgnoreErr) 
 	: base( ( (int) Cps.UTF16BE ), bIgnoreErr )
 	{
 	}

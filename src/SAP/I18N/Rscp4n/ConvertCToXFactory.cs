@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 
 
 namespace SAP.I18N.Rscp4n {
@@ -37,7 +36,7 @@ public class ConvertCToXFactory
       return sArg;
   }
 
-    internal static ConvertCToX createConvertCToX(int toCp, [MarshalAs(UnmanagedType.U1)] bool bIgnoreErr, [MarshalAs(UnmanagedType.U1)] bool bFailOnErr) 
+    internal static ConvertCToX createConvertCToX(int toCp, bool bIgnoreErr, bool bFailOnErr) 
     	{
         if (toCp == ((int)Cps.UTF16BE) ) 
             {
@@ -73,12 +72,12 @@ public class ConvertCToXFactory
     }
 
     // failOnErr defaults to false
-    internal static ConvertCToX createConvertCToX(int sOutCp, [MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+    internal static ConvertCToX createConvertCToX(int sOutCp, bool bIgnoreErr) 
    		{
         return createConvertCToX(sOutCp, bIgnoreErr, false);
     }
 
-	internal static ConvertCToX createConvertCToAscii([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr ) 
+	internal static ConvertCToX createConvertCToAscii(bool bIgnoreErr ) 
 		{
         	ShortcutBase aCsp = getShortcut(1101);
         	if (aCsp != null) {

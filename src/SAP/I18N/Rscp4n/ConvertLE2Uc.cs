@@ -1,17 +1,15 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace SAP.I18N.Rscp4n {
 public class ConvertLE2Uc:ConvertXToC
 {
 
-    [return: MarshalAs(UnmanagedType.U1)]
     protected override bool isShortcut() {
         return true;
     }
 
 
-	internal ConvertLE2Uc([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+	internal ConvertLE2Uc(bool bIgnoreErr) 
 	: base( ( (int) Cps.UTF16LE ), bIgnoreErr )
 	{
 	}

@@ -1,16 +1,14 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 namespace SAP.I18N.Rscp4n {
 public class ConvertUc2BE:ConvertCToX
 {
-	[return: MarshalAs(UnmanagedType.U1)]
     protected override bool isShortcut() {
         return true;
     }
 
-   internal ConvertUc2BE([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+   internal ConvertUc2BE(bool bIgnoreErr) 
    : base( ( (int) Cps.UTF16BE ), bIgnoreErr )
   {
    }

@@ -1,16 +1,14 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 namespace SAP.I18N.Rscp4n {
 public class ConvertUc2LE:ConvertCToX
 {
-	[return: MarshalAs(UnmanagedType.U1)]
     protected override bool isShortcut() {
         return true;
     }
 
-    internal ConvertUc2LE([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+    internal ConvertUc2LE(bool bIgnoreErr) 
     : base( ( (int) Cps.UTF16LE ), bIgnoreErr )
    {
     }

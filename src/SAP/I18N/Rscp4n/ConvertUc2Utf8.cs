@@ -1,15 +1,13 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace SAP.I18N.Rscp4n {
 public class ConvertUc2Utf8:ConvertCToX
 {
-	[return: MarshalAs(UnmanagedType.U1)]
     protected  override bool isShortcut() {
         return true;
     }
 
-    internal ConvertUc2Utf8([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+    internal ConvertUc2Utf8(bool bIgnoreErr) 
     : base( ( (int) Cps.UTF8 ), bIgnoreErr )
     {
     }

@@ -51,7 +51,7 @@ public class ShortcutDb2Uc:ShortcutBase, IDisposable
         return isTabLoaded();
    }
 
-   internal override  unsafe ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+   internal override  unsafe ConvertSimpleBase createConverter(bool bIgnoreErr) 
  	{
         ConvertDb2Uc s = null;
         if (isTabLoaded()) 
@@ -62,7 +62,7 @@ public class ShortcutDb2Uc:ShortcutBase, IDisposable
     }
 
 		
-	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) 
+	protected virtual unsafe void Dispose(bool disposing) 
 		{
         if (disposing) 
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 
@@ -42,7 +41,7 @@ public class ShortcutSb2Uc:ShortcutBase, IDisposable
         return isTabLoaded();
     }
 
-   internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+   internal override  ConvertSimpleBase createConverter(bool bIgnoreErr) 
  	{
         ConvertSb2Uc s = null;
         if (isTabLoaded()) 
@@ -53,7 +52,7 @@ public class ShortcutSb2Uc:ShortcutBase, IDisposable
     }
 
 		
-	protected virtual  void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) 
+	protected virtual  void Dispose(bool disposing) 
 		{
         if (disposing) 
             {

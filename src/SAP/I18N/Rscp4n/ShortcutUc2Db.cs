@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 
@@ -45,7 +44,7 @@ public class ShortcutUc2Db:ShortcutBase, IDisposable
             }
         return isTabLoaded();
     }
-   internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+   internal override  ConvertSimpleBase createConverter(bool bIgnoreErr) 
  	{
         ConvertUc2Db s = null;
         if (isTabLoaded()) 
@@ -57,7 +56,7 @@ public class ShortcutUc2Db:ShortcutBase, IDisposable
 
 
 
-	protected virtual  void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) 
+	protected virtual  void Dispose(bool disposing) 
 		{
         if (disposing) 
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 
@@ -38,7 +37,7 @@ public class ShortcutUc2Sb:ShortcutBase, IDisposable
             }
         return isTabLoaded();
     }
-   internal override  ConvertSimpleBase createConverter([MarshalAs(UnmanagedType.U1)] bool bIgnoreErr) 
+   internal override  ConvertSimpleBase createConverter(bool bIgnoreErr) 
  	{
         ConvertUc2Sb s = null;
         if (isTabLoaded()) 
@@ -50,7 +49,7 @@ public class ShortcutUc2Sb:ShortcutBase, IDisposable
 
 
 
-	protected virtual  void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) 
+	protected virtual  void Dispose(bool disposing) 
 		{
         }
 
