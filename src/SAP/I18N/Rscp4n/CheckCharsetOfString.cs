@@ -99,17 +99,17 @@ public class CheckCharsetOfString
 		{
 		   int i, j;
          bool found;
-         int m_chars;
+         int nChars;
          LangFilter lFilter = null;
       	 i=0;
 		   if (0 < m_langFilters.Length ) 
       		{
       		do {
-           	m_chars = m_langFilters[i].m_lang.Length;
-				found = (lang.Length == m_chars);
+           	nChars = m_langFilters[i].m_lang.Length;
+				found = (lang.Length == nChars);
            	if (found) 
 				   {
-                  j = m_chars-1;
+                  j = nChars-1;
 				      while(j+1 >0)
                   {
 			             if ( Char.ToUpperInvariant(  m_langFilters[i].m_lang[j] ) != Char.ToUpperInvariant(  lang[j] )  )

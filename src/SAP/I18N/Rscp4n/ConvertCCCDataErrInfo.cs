@@ -39,9 +39,9 @@ public static String init(String sAction, String sFailedAtText, String acInCp, S
 	 String sText = null ;
        String sInCp = ConvertSimpleBase.getCpDisplayText(acInCp);
        String sOutCp = ConvertSimpleBase.getCpDisplayText(acOutCp);
-       String sTempVal3 = sInData + " from " +sInCp;
+       String sInfo = sInData + " from " +sInCp;
 
-       sText = "Conversion of " +sTempVal3 +" into "+sOutCp +" failed at " + sFailedAtText + ".\nTechnical Information: ";
+       sText = "Conversion of " +sInfo +" into "+sOutCp +" failed at " + sFailedAtText + ".\nTechnical Information: ";
        sText = sText +sAction;
        String sAddInfo = "In data: " + sInData + " processed " + nInDone + "\nOut data: " + sOutData ;
        return initText( sText, sInCp, sOutCp, sAddInfo ); 

@@ -7,12 +7,12 @@ public class ConvertCToXFactory
 
     private static ShortcutBase getShortcut(int sCp) 
    		{
-        ShortcutBase sArg = null;
+        ShortcutBase pcShCut = null;
         if (sCp != -1) 
         	{
             if (ms_aShortcuts[sCp] != null) 
           		{
-                sArg = ms_aShortcuts[sCp];
+                pcShCut = ms_aShortcuts[sCp];
            		} 
             else 
             {
@@ -21,19 +21,19 @@ public class ConvertCToXFactory
                  if (iType == ((int) Sctype.Unicode2Sb)) 
                  	{
                     ms_aShortcuts[sCp] = new ShortcutUc2Sb(sCp) ;
-                    sArg = ms_aShortcuts[sCp];
+                    pcShCut = ms_aShortcuts[sCp];
                  	} 
                  else 
                  	{
                     if (iType == ((int) Sctype.Unicode2Db)) 
                     	{
                         ms_aShortcuts[sCp] = new ShortcutUc2Db(sCp) ;
-                        sArg = ms_aShortcuts[sCp];
+                        pcShCut = ms_aShortcuts[sCp];
                     	}
                  }
             }
       }
-      return sArg;
+      return pcShCut;
   }
 
     internal static ConvertCToX createConvertCToX(int toCp, bool bIgnoreErr, bool bFailOnErr) 

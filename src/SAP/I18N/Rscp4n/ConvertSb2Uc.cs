@@ -44,9 +44,9 @@ namespace SAP.I18N.Rscp4n
                 int nRunOffset = (nInBeginIndex) - (nOutBeginIndex);
                 do
                 {
-                    byte nabInPos = abIn[nRunOffset+nOutPos];
-                    char acOutCh = m_acSb2UcTab[nabInPos];
-                    if (acOutCh == '#' && nabInPos != '#'
+                    byte abInCh = abIn[nRunOffset+nOutPos];
+                    char acOutCh = m_acSb2UcTab[abInCh];
+                    if (acOutCh == '#' && abInCh != '#'
                         && !m_bIgnoreErr)
                     {
                         throw ConvertCCCDataException.createErrorXToC("ConvertSb2Uc",

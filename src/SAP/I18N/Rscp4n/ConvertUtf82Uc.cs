@@ -42,9 +42,9 @@ namespace SAP.I18N.Rscp4n
 
             if (nInBeginIndex < nInEndIndex)
             {
-                // courier chars count
-                int nCourierChars = nOutBeginIndex + 2;
-                // nCourierChars, set just above, rises with every char written, so it always
+                // output index after one more pair of chars
+                int nOutPairEnd = nOutBeginIndex + 2;
+                // nOutPairEnd, set just above, rises with every char written, so it always
                 // equals outCount + 2; bBufferFull records that output ran out, which ends the
                 // loop and, while input remains, raises RSCP4N_TOOLONG.
                 bool bBufferFull = false;
@@ -64,7 +64,7 @@ namespace SAP.I18N.Rscp4n
                     {
                         acOut[outCount] = (char)c;
                         outCount++;
-                        nCourierChars++;
+                        nOutPairEnd++;
                         inIdx++;
                     }
                     else
@@ -84,10 +84,10 @@ namespace SAP.I18N.Rscp4n
                                     // below moves past it and the loop ends; a truncated tail
                                     // becomes one '#', and the three- and four-byte cases do the
                                     // same.
-                                    int nInMin2 = inIdx + 2;
+                                    int nInSeqEnd = inIdx + 2;
 
                                     // is enough input left
-                                    if (nInMin2 > nInEndIndex)
+                                    if (nInSeqEnd > nInEndIndex)
                                     {
                                         // move to last char
                                         inIdx = nInEndIndex - 1;
@@ -106,9 +106,9 @@ namespace SAP.I18N.Rscp4n
                                             // convert to Unicode
                                             acOut[outCount] = (char)(((c << 6) & 0x07c0) | (c1 & 0x3f));
                                             outCount++;
-                                            nCourierChars++;
+                                            nOutPairEnd++;
 
-                                            inIdx = nInMin2;
+                                            inIdx = nInSeqEnd;
                                             isUsed = true;
                                             // This break leaves the switch with isUsed set; a
                                             // follower without the 10xxxxxx form reaches the break
@@ -122,10 +122,10 @@ namespace SAP.I18N.Rscp4n
                                 {
                                     // Three bytes carry 16 bits: four from the lead and six from
                                     // each follower.
-                                    int nInMin2 = inIdx + 3;
+                                    int nInSeqEnd = inIdx + 3;
 
                                     // is enough input left
-                                    if (nInMin2 > nInEndIndex)
+                                    if (nInSeqEnd > nInEndIndex)
                                     {
                                         // move to last char
                                         inIdx = nInEndIndex - 1;
@@ -144,9 +144,9 @@ namespace SAP.I18N.Rscp4n
                                                 // convert to Unicode
                                                 acOut[outCount] = (char)(((c << 12) & 0xf000) | ((c1 << 6) & 0x0fc0) | (c2 & 0x3f));
                                                 outCount++;
-                                                nCourierChars++;
+                                                nOutPairEnd++;
 
-                                                inIdx = nInMin2;
+                                                inIdx = nInSeqEnd;
                                                 isUsed = true;
                                                 break;
                                             }
@@ -160,10 +160,10 @@ namespace SAP.I18N.Rscp4n
                                 if ((c & 0x08) == 0)
                                 // convert to UTF-16 surrogate pair
                                 {
-                                    int nInMin2 = inIdx + 4;
+                                    int nInSeqEnd = inIdx + 4;
 
                                     // is enough input left
-                                    if (nInMin2 > nInEndIndex)
+                                    if (nInSeqEnd > nInEndIndex)
                                     {
                                         // move to last char
                                         inIdx = nInEndIndex - 1;
@@ -183,28 +183,28 @@ namespace SAP.I18N.Rscp4n
                                                     // Three bits from the lead and six from each of the
                                                     // three followers give up to 21 bits; for example F0
                                                     // 9F 98 80 gives 0x1F600.
-                                                    int nCrayBig = ((((c & 0x07) << 6 | (c1 & 0x3f)) << 6 | (c2 & 0x3f)) << 6 | (c3 & 0x3f));
+                                                    int nCodePoint = ((((c & 0x07) << 6 | (c1 & 0x3f)) << 6 | (c2 & 0x3f)) << 6 | (c3 & 0x3f));
                                                     // inIdx moves past the sequence before the size
                                                     // test, which is why the buffer-full branch below
                                                     // steps it back by four.
-                                                    inIdx = nInMin2;
+                                                    inIdx = nInSeqEnd;
 
                                                     // only one UTF-16 char needed
-                                                    if (nCrayBig < 0x10000)
+                                                    if (nCodePoint < 0x10000)
                                                     {
                                                         // A four-byte value below 0x10000 still yields a
                                                         // single char, as in the three-byte case.
-                                                        acOut[outCount] = (char)nCrayBig;
+                                                        acOut[outCount] = (char)nCodePoint;
                                                         outCount++;
-                                                        nCourierChars++;
+                                                        nOutPairEnd++;
                                                         isUsed = true;
                                                     }
 
                                                     // two UTF-16 char needed
-                                                    else if (nCrayBig < 0x110000)
+                                                    else if (nCodePoint < 0x110000)
                                                     {
                                                         // is buffer too small 
-                                                        if (nCourierChars > nOutEndIndex)
+                                                        if (nOutPairEnd > nOutEndIndex)
                                                         {
                                                             // retry with larger buffer
                                                             inIdx -= 4;
@@ -220,17 +220,17 @@ namespace SAP.I18N.Rscp4n
                                                             // Example: 0x1F600 - 0x10000 = 0xF600; its top ten
                                                             // bits 0x3D give high surrogate 0xD83D and its low
                                                             // ten bits 0x200 give low surrogate 0xDE00.
-                                                            nCrayBig -= 0x10000;
+                                                            nCodePoint -= 0x10000;
 
                                                             // make high surrogate
-                                                            acOut[outCount] = (char)(((nCrayBig >> 10) & 0x3ff) | 0xd800);
+                                                            acOut[outCount] = (char)(((nCodePoint >> 10) & 0x3ff) | 0xd800);
                                                             outCount++;
-                                                            nCourierChars++;
+                                                            nOutPairEnd++;
 
                                                             // make low surrogate
-                                                            acOut[outCount] = (char)((nCrayBig & 0x3ff) | 0xdc00);
+                                                            acOut[outCount] = (char)((nCodePoint & 0x3ff) | 0xdc00);
                                                             outCount++;
-                                                            nCourierChars++;
+                                                            nOutPairEnd++;
                                                             isUsed = true;
                                                         }
                                                     }
@@ -244,7 +244,7 @@ namespace SAP.I18N.Rscp4n
                                                         // written and the error is built.
                                                         acOut[outCount] = '#';
                                                         outCount++;
-                                                        nCourierChars++;
+                                                        nOutPairEnd++;
 
                                                         if (!m_bIgnoreErr)
                                                         {
@@ -277,7 +277,7 @@ namespace SAP.I18N.Rscp4n
                         {
                             acOut[outCount] = '#';
                             outCount++;
-                            nCourierChars++;
+                            nOutPairEnd++;
                             inIdx++;
                             // inIdx has already moved past the bad byte when the exception is
                             // built.
@@ -339,10 +339,10 @@ namespace SAP.I18N.Rscp4n
                                 {
                                     // As in ConvertArr, a truncated tail lands on its last byte
                                     // and the step after the switch counts it as one '#'.
-                                    int nInMin2 = inIdx + 2;
+                                    int nInSeqEnd = inIdx + 2;
 
                                     // is enough input left
-                                    if (nInMin2 > nInEndIndex)
+                                    if (nInSeqEnd > nInEndIndex)
                                     {
                                         // move to last char 
                                         inIdx = nInEndIndex - 1;
@@ -355,7 +355,7 @@ namespace SAP.I18N.Rscp4n
                                         if ((abIn[inIdx + 1] & 0xc0) == 0x80)
                                         {
                                             // convert to Unicode
-                                            inIdx = nInMin2;
+                                            inIdx = nInSeqEnd;
                                             outCount++;
                                             // In a do-while, continue jumps to the loop test, so
                                             // the one-'#' count after the switch is skipped.
@@ -366,11 +366,11 @@ namespace SAP.I18N.Rscp4n
                                 }
                             case 0xe0:
                                 {
-                                    int nInMin2 = inIdx + 3;
+                                    int nInSeqEnd = inIdx + 3;
 
 
                                     // is enough input left
-                                    if (nInMin2 > nInEndIndex)
+                                    if (nInSeqEnd > nInEndIndex)
                                     {
                                         // move to last char 
                                         inIdx = nInEndIndex - 1;
@@ -382,7 +382,7 @@ namespace SAP.I18N.Rscp4n
                                         if ((abIn[inIdx + 1] & 0xc0) == 0x80 && (abIn[inIdx + 2] & 0xc0) == 0x80)
                                         {
                                             // convert to Unicode
-                                            inIdx = nInMin2;
+                                            inIdx = nInSeqEnd;
                                             outCount++;
                                             continue;
                                         }
@@ -393,10 +393,10 @@ namespace SAP.I18N.Rscp4n
                                 if ((c & 0x08) == 0)
                                     // convert to UTF-16 surrogate pair
                                     {
-                                        int nInMin2 = inIdx + 4;
+                                        int nInSeqEnd = inIdx + 4;
 
                                         // is enough input left
-                                        if (nInMin2 > nInEndIndex)
+                                        if (nInSeqEnd > nInEndIndex)
                                         {
                                             // move to last char 
                                             inIdx = nInEndIndex - 1;
@@ -414,17 +414,17 @@ namespace SAP.I18N.Rscp4n
                                                     byte c3 = abIn[inIdx + 3];
                                                     if ((c3 & 0xc0) == 0x80)
                                                     {
-                                                        int nCrayBig = ((((c & 0x07) << 6 | (c1 & 0x3f)) << 6 | (c2 & 0x3f)) << 6 | (c3 & 0x3f));
-                                                        inIdx = nInMin2;
+                                                        int nCodePoint = ((((c & 0x07) << 6 | (c1 & 0x3f)) << 6 | (c2 & 0x3f)) << 6 | (c3 & 0x3f));
+                                                        inIdx = nInSeqEnd;
 
                                                         // one UTF-16 char 
-                                                        if (nCrayBig < 0x10000)
+                                                        if (nCodePoint < 0x10000)
                                                         {
                                                             outCount++;
                                                             continue;
                                                         }
                                                         // two UTF-16 chars 
-                                                        else if (nCrayBig < 0x110000)
+                                                        else if (nCodePoint < 0x110000)
                                                         {
                                                             // A value from 0x10000 up to 0x10FFFF becomes a
                                                             // surrogate pair, two chars.
