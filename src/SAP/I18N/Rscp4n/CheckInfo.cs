@@ -34,9 +34,8 @@ internal CheckInfo(bool success, ConvertCCCException oException , string proposa
 	internal CheckInfo() {
 	                 m_success = true;
 	                 m_wrongPos = 0;
-	                 String empty= "" ;
-	                 m_proposal = empty ;
-	                 m_errText = empty ;
+	                 m_proposal = "" ;
+	                 m_errText = "" ;
 	}
 
 	internal bool getSuccess() 

@@ -248,10 +248,9 @@ namespace SAP.I18N.Rscp4n
 
                                                         if (!m_bIgnoreErr)
                                                         {
-                                                            string sC = "ConvertUtf82Uc";
-                                                            string sTCP = Convert.ToString(m_fromCp);
-                                                            string sUCP = Convert.ToString(m_toCp);
-                                                            throw ConvertCCCDataException.createErrorXToC(sC, sTCP, sUCP,
+                                                            throw ConvertCCCDataException.createErrorXToC("ConvertUtf82Uc",
+                                                                Convert.ToString(m_fromCp),
+                                                                Convert.ToString(m_toCp),
                                                                 SAPEncoding.RSCP4N_NOCONV, abIn, acOut, inIdx);
                                                         }
                                                         // With m_bIgnoreErr set, the '#' stands in and
@@ -283,10 +282,9 @@ namespace SAP.I18N.Rscp4n
                             // built.
                             if (!m_bIgnoreErr)
                             {
-                                string sC1 = "ConvertUtf82Uc";
-                                string sTCP1 = Convert.ToString(m_fromCp);
-                                string sUCP1 = Convert.ToString(m_toCp);
-                                throw ConvertCCCDataException.createErrorXToC(sC1, sTCP1, sUCP1,
+                                throw ConvertCCCDataException.createErrorXToC("ConvertUtf82Uc",
+                                    Convert.ToString(m_fromCp),
+                                    Convert.ToString(m_toCp),
                                     SAPEncoding.RSCP4N_NOCONV, abIn, acOut, inIdx);
                             }
                         }
@@ -296,10 +294,9 @@ namespace SAP.I18N.Rscp4n
                 // The caller gets no count, although the chars already written stay in acOut.
                 if (bBufferFull && inIdx < nInEndIndex)
                 {
-                    string sC2 = "ConvertUtf82Uc";
-                    string sTCP2 = Convert.ToString(m_fromCp);
-                    string sUCP2 = Convert.ToString(m_toCp);
-                    throw ConvertCCCDataException.createErrorXToC(sC2, sTCP2, sUCP2,
+                    throw ConvertCCCDataException.createErrorXToC("ConvertUtf82Uc",
+                        Convert.ToString(m_fromCp),
+                        Convert.ToString(m_toCp),
                         SAPEncoding.RSCP4N_TOOLONG, abIn, acOut, inIdx);
                 }
             } // if

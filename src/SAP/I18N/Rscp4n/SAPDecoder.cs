@@ -14,10 +14,9 @@ namespace SAP.I18N.Rscp4n
         private ConvertXToC converter;
         private void ReleaseConverter()
         {
-            IDisposable disposable = converter;
-            if (disposable != null)
+            if (converter != null)
             {
-                disposable.Dispose();
+                converter.Dispose();
             }
         }
 
@@ -47,16 +46,15 @@ namespace SAP.I18N.Rscp4n
         public char[] GetChars(byte[] bytes)
         {
             int count = bytes.Length;
-            int endIndex = count;
             int outLength = 0;
 
             if (count > 0)
-                outLength = this.converter.outLength(bytes, 0, endIndex);
+                outLength = this.converter.outLength(bytes, 0, count);
 
             char[] charArray = new char[outLength];
 
             if (bytes != null && charArray != null)
-                this.converter.ConvertArr(bytes, 0, endIndex, charArray, 0, charArray.Length);
+                this.converter.ConvertArr(bytes, 0, count, charArray, 0, charArray.Length);
 
             return charArray;
 
@@ -97,10 +95,9 @@ namespace SAP.I18N.Rscp4n
         {
             if (disposing)
             {
-                IDisposable disposable = converter;
-                if (disposable != null)
+                if (converter != null)
                 {
-                    disposable.Dispose();
+                    converter.Dispose();
                 }
             }
         }

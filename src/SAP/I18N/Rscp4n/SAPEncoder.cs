@@ -14,10 +14,9 @@ namespace SAP.I18N.Rscp4n
         private ConvertCToX converter;
         private void ReleaseConverter()
         {
-            IDisposable disposable = converter;
-            if (disposable != null)
+            if (converter != null)
             {
-                disposable.Dispose();
+                converter.Dispose();
             }
         }
 
@@ -54,17 +53,16 @@ namespace SAP.I18N.Rscp4n
         {
             byte[] outArray;
             int count = chars.Length;
-            int endIndex = count;
             int outLength = 0;
             if (count > 0)
-                outLength = this.converter.outLength(chars, 0, endIndex);
+                outLength = this.converter.outLength(chars, 0, count);
             outArray = new byte[outLength];
             if (chars.Length > 0)
             {
                 int outArrayLength = outArray.Length;
                 if (outArrayLength > 0)
                 {
-                    this.converter.ConvertArr(chars, 0, endIndex, outArray, 0, outArrayLength);
+                    this.converter.ConvertArr(chars, 0, count, outArray, 0, outArrayLength);
                 }
             }
             return outArray;
@@ -107,10 +105,9 @@ namespace SAP.I18N.Rscp4n
         {
             if (disposing)
             {
-                IDisposable disposable = converter;
-                if (disposable != null)
+                if (converter != null)
                 {
-                    disposable.Dispose();
+                    converter.Dispose();
                 }
             }
         }
