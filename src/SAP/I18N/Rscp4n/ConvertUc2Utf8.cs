@@ -64,6 +64,7 @@ public class ConvertUc2Utf8:ConvertCToX
         int i;
         int j;
         int iOut;
+        int iOutMin;
         int iOutMax;
         int iChar;
         bool bConvErr = false;
@@ -72,7 +73,7 @@ public class ConvertUc2Utf8:ConvertCToX
         if (nInBeginIndex < nInEndIndex) {
             iOutMax = nOutBeginIndex + 3;
             i = nInBeginIndex + 1;
-            nInBeginIndex = nOutBeginIndex + 2;
+            iOutMin = nOutBeginIndex + 2;
             do {
                 if (iOut < nOutEndIndex) {
                     bConvErr = false;
@@ -80,21 +81,21 @@ public class ConvertUc2Utf8:ConvertCToX
                     if (iChar < 0x80) {
                         abOut[iOut] = (byte) iChar;
                         iOut++;
-                        nInBeginIndex++;
+                        iOutMin++;
                         iOutMax++;
                         j++;
                         i++;
                     } else if (iChar < 0x800) {
-                        if (nInBeginIndex > nOutEndIndex) {
+                        if (iOutMin > nOutEndIndex) {
                             break;
                         }
                         abOut[iOut] = (byte) (0xc0 | (iChar >> 6));
                         iOut++;
-                        nInBeginIndex++;
+                        iOutMin++;
                         iOutMax++;
                         abOut[iOut] = (byte) (0x80 | (acIn[j] & 0x3f));
                         iOut++;
-                        nInBeginIndex++;
+                        iOutMin++;
                         iOutMax++;
                         j++;
                         i++;
@@ -102,7 +103,7 @@ public class ConvertUc2Utf8:ConvertCToX
                         if (iChar > 0xdbff) {
                             abOut[iOut] = (byte) '#';
                             iOut++;
-                            nInBeginIndex++;
+                            iOutMin++;
                             iOutMax++;
                             j++;
                             i++;
@@ -110,7 +111,7 @@ public class ConvertUc2Utf8:ConvertCToX
                         } else if (j == nInEndIndex - 1) {
                             abOut[iOut] = (byte) '#';
                             iOut++;
-                            nInBeginIndex++;
+                            iOutMin++;
                             iOutMax++;
                             j++;
                             i++;
@@ -124,26 +125,26 @@ public class ConvertUc2Utf8:ConvertCToX
                                 iChar = ((iChar & 0x3ff) << 10 | (iChar2 & 0x3ff) & 0xffff) + 0x10000;
                                 abOut[iOut] = (byte) (iChar >> 18 | 0xf0);
                                 iOut++;
-                                nInBeginIndex++;
+                                iOutMin++;
                                 iOutMax++;
                                 abOut[iOut] = (byte) (iChar >> 12 & 0x3f | 0x80);
                                 iOut++;
-                                nInBeginIndex++;
+                                iOutMin++;
                                 iOutMax++;
                                 abOut[iOut] = (byte) (iChar >> 6 & 0x3f | 0x80);
                                 iOut++;
-                                nInBeginIndex++;
+                                iOutMin++;
                                 iOutMax++;
                                 abOut[iOut] = (byte) (iChar & 0x3f | 0x80);
                                 iOut++;
-                                nInBeginIndex++;
+                                iOutMin++;
                                 iOutMax++;
                                 j += 2;
                                 i += 2;
                             } else {
                                 abOut[iOut] = (byte) '#';
                                 iOut++;
-                                nInBeginIndex++;
+                                iOutMin++;
                                 iOutMax++;
                                 j++;
                                 i++;
@@ -156,15 +157,15 @@ public class ConvertUc2Utf8:ConvertCToX
                         }
                         abOut[iOut] = (byte) (iChar >> 12 | 0xe0);
                         iOut++;
-                        nInBeginIndex++;
+                        iOutMin++;
                         iOutMax++;
                         abOut[iOut] = (byte) ((acIn[j] >> 6) & 0x3f | 0x80);
                         iOut++;
-                        nInBeginIndex++;
+                        iOutMin++;
                         iOutMax++;
                         abOut[iOut] = (byte) (acIn[j] & 0x3f | 0x80);
                         iOut++;
-                        nInBeginIndex++;
+                        iOutMin++;
                         iOutMax++;
                         j++;
                         i++;
