@@ -1,5 +1,3 @@
-
-
 namespace SAP.I18N.Rscp4n {
 public class ConvertCToXFactory 
     {
